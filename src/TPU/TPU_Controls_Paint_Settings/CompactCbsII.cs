@@ -506,7 +506,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Paint
 
                 SizeF size = graphics.MeasureString(text, Font);
 
-                dstRect = new Rectangle(x + 20, y, Convert.ToInt32(size.Width), Convert.ToInt32(size.Height));
+                dstRect = new Rectangle(x + 20, y, System.Convert.ToInt32(size.Width), System.Convert.ToInt32(size.Height));
                 graphics.DrawString(text, Font, GdiProxy.BlackBrush, dstRect, _stringFormatNear);
             }
             catch (Exception ex)

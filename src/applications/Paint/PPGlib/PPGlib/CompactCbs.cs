@@ -455,7 +455,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Paint
                 }
 
                 SizeF sizeF = graphics.MeasureString(text, this.Font);
-                rectangle = new Rectangle(x + 20, y, Convert.ToInt32(sizeF.Width) + 10, Convert.ToInt32(sizeF.Height));
+                rectangle = new Rectangle(x + 20, y, System.Convert.ToInt32(sizeF.Width) + 10, System.Convert.ToInt32(sizeF.Height));
                 graphics.DrawString(text, this.Font, GdiProxy.BlackBrush, rectangle, _stringFormatNear);
             }
             catch (Exception exc)

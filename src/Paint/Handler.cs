@@ -1,0 +1,6 @@
+namespace DRAVEVIO.Robotics.Paint
+{
+	public delegate void Handler();
+
+	public delegate void Handler<TSender, TValue>(TSender sender, TValue value);
+}

@@ -1,0 +1,8 @@
+namespace DRAVEVIO.Robotics.Paint.Resources
+{
+	public enum Language
+	{
+		English,
+		German
+	}
+}
