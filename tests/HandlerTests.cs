@@ -30,6 +30,8 @@ namespace Tests
 		{
 			IOSignal release = new IOSignal("H1ReleaseGripS");
 			DrawnHandler handler = new DrawnHandler();
+			// painted before it is joined to a controller, it draws nothing
+			Assert.Equal(0, handler.PixelAt(106, 162).ToArgb());
 			handler.SetIOSystem(new IOSystem(release, new IOSignal("H1CalStatus")), false);
 			handler.CreateControl();
 			int redraws = 0;

@@ -69,7 +69,8 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Paint
 		protected override void DoDrawGraphics(DrawEventArgs e, Rectangle rcClient)
 		{
 			base.DoDrawGraphics(e, rcClient);
-			this._handlerControl.DrawGraphics(e, rcClient);
+			if (this._handlerControl != null)
+				this._handlerControl.DrawGraphics(e, rcClient);
 		}
 		#endregion
 
