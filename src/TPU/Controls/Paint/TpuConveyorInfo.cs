@@ -92,10 +92,10 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Paint
 						try
 						{
 							// connect to signals from new controller
-							this.m_ioC1Position = (IOSignal) PaintController.ActiveConveyor.Position;
-							this.m_ioC1ObjectsInQ = (IOSignal) PaintController.ActiveConveyor.ObjectsInQ;
-							this.m_ioC1Connected = (IOSignal) PaintController.ActiveConveyor.Connected;
-							this.m_ioC1WaitWObj = (IOSignal) PaintController.ActiveConveyor.WaitWObj;
+							this.m_ioC1Position = PaintController.ActiveConveyor.Position;
+							this.m_ioC1ObjectsInQ = PaintController.ActiveConveyor.ObjectsInQ;
+							this.m_ioC1Connected = PaintController.ActiveConveyor.Connected;
+							this.m_ioC1WaitWObj = PaintController.ActiveConveyor.WaitWObj;
 						}
 						catch (Exception ex)
 						{
@@ -190,7 +190,7 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Paint
 			{
 				Log.Exception(ex);
 			}
-			return id.ToString();
+			return id;
 		}
 
 		#region "Event Handlers"
