@@ -30,11 +30,11 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Paint
 
 		#region Methods
 
-		DRAVEVIO.Robotics.Paint.Controller.IRC5.IOSystem.IOSystem _iOSystem;
-		public void SetIOSystem(DRAVEVIO.Robotics.Paint.Controller.IRC5.IOSystem.IOSystem iOSystem, bool isCompactCbsII)
+		DRAVEVIO.Robotics.Paint.Controller.IRC5.IOSystem.IOSystem _ioSystem;
+		public void SetIOSystem(DRAVEVIO.Robotics.Paint.Controller.IRC5.IOSystem.IOSystem ioSystem, bool isCompactCbsII)
 		{
-			this._iOSystem = iOSystem;
-			if (this._iOSystem == null)
+			this._ioSystem = ioSystem;
+			if (this._ioSystem == null)
 				ResourceManager.Instance.LanguageChanged -= new Handler<ResourceManager, Language>(Instance_LanguageChanged);
 
 			if (this._handlerControl == null)
@@ -45,13 +45,13 @@ namespace DRAVEVIO.Robotics.Paint.TPU.Controls.Paint
 					this._handlerControl = new CompactCbs(this);
 			}
 
-			if (iOSystem != null)
+			if (ioSystem != null)
 			{
 				ResourceManager.Instance.LanguageChanged += new Handler<ResourceManager, Language>(Instance_LanguageChanged);
                 Instance_LanguageChanged(ResourceManager.Instance, ResourceManager.Instance.Language);
 			}
 
-			this._handlerControl.IOSystem = iOSystem;
+			this._handlerControl.IOSystem = ioSystem;
 
 			this.TpuInvalidate();
 		}
